@@ -161,6 +161,32 @@ public class GameTests
         Assert.False(Alive(wall));
     }
 
+    [Fact]
+    public void FlipsTurnALanesDataAndTheBoardsLanes()
+    {
+        Scenes.Open(1);
+        Scenes.Wait(5f);
+        LaneManagerScript lanes = Object.FindObjectOfType<LaneManagerScript>();
+        DataScript[] data = Object.FindObjectsOfType<DataScript>();
+        float flipped = data[0].transform.position.z;
+        var before = data.ToDictionary(d => d, d => d.transform.position.x);
+        lanes.FlipTrackDirection((int)flipped / 2);
+        Engine.Frame();
+        Assert.All(data, d => Assert.Equal(d.transform.position.z == flipped, d.transform.position.x > before[d]));
+
+        Until(() => Object.FindObjectsOfType<DataScript>().Any(d => d.transform.position.z == flipped && d.transform.position.x == lanes.LaneWorldPos.x));
+        Transform spawned = Object.FindObjectsOfType<DataScript>().First(d => d.transform.position.z == flipped && d.transform.position.x == lanes.LaneWorldPos.x).transform;
+        Scenes.Wait(1f);
+        Assert.Equal(flipped, spawned.position.z);
+        Assert.InRange(spawned.position.x, -17.1f, -16.9f);
+
+        BoardManager board = Object.FindObjectOfType<BoardManager>();
+        board.FlipBoard();
+        Assert.All(Object.FindObjectsOfType<Lane>(), l => Assert.Equal("Right", l.CurrentDirection));
+        board.FlipBoard();
+        Assert.All(Object.FindObjectsOfType<Lane>(), l => Assert.Equal("Left", l.CurrentDirection));
+    }
+
     /// <summary>The game scene after its first frame, with spawning off, so that only what a test places is on the lanes.</summary>
     private static LaneManagerScript QuietGame()
     {

@@ -40,8 +40,13 @@ namespace Assets.Scripts
 
         public void InitData(bool isLeft, int laneId)
         {
-            _isLeft = isLeft;
             _laneId = laneId;
+            // Data made at the left end start turned as SwapTrack turns them, so they head right.
+            if (isLeft)
+            {
+                SwapTrack(laneId);
+            }
+            _isLeft = isLeft;
         }
 
         public void Despawn()
