@@ -44,7 +44,7 @@ public static class Scenes
         foreach (Lane lane in Object.FindObjectsOfType<Lane>())
         {
             view.Append($"  {lane.name}:");
-            foreach (Component item in items.Where(c => c.transform.position.z == lane.transform.position.z))
+            foreach (Component item in items.Where(c => System.Math.Abs(c.transform.position.z - lane.transform.position.z) < 0.5f))
             {
                 view.Append($"  {(item.tag == "Untagged" ? item.name : item.tag)} {item.transform.position.x:0.0}");
             }

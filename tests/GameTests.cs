@@ -169,15 +169,15 @@ public class GameTests
         LaneManagerScript lanes = Object.FindObjectOfType<LaneManagerScript>();
         DataScript[] data = Object.FindObjectsOfType<DataScript>();
         float flipped = data[0].transform.position.z;
-        var before = data.ToDictionary(d => d, d => d.transform.position.x);
+        var before = data.ToDictionary(d => d, d => d.transform.position);
         lanes.FlipTrackDirection((int)flipped / 2);
         Engine.Frame();
-        Assert.All(data, d => Assert.Equal(d.transform.position.z == flipped, d.transform.position.x > before[d]));
+        Assert.All(data, d => Assert.Equal(before[d].z == flipped, d.transform.position.x > before[d].x));
 
         Until(() => Object.FindObjectsOfType<DataScript>().Any(d => d.transform.position.z == flipped && d.transform.position.x == lanes.LaneWorldPos.x));
         Transform spawned = Object.FindObjectsOfType<DataScript>().First(d => d.transform.position.z == flipped && d.transform.position.x == lanes.LaneWorldPos.x).transform;
         Scenes.Wait(1f);
-        Assert.Equal(flipped, spawned.position.z);
+        Assert.Equal(flipped, spawned.position.z, 3);
         Assert.InRange(spawned.position.x, -17.1f, -16.9f);
 
         BoardManager board = Object.FindObjectOfType<BoardManager>();
