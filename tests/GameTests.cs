@@ -174,8 +174,9 @@ public class GameTests
         Engine.Frame();
         Assert.All(data, d => Assert.Equal(before[d].z == flipped, d.transform.position.x > before[d].x));
 
-        Until(() => Object.FindObjectsOfType<DataScript>().Any(d => d.transform.position.z == flipped && d.transform.position.x == lanes.LaneWorldPos.x));
-        Transform spawned = Object.FindObjectsOfType<DataScript>().First(d => d.transform.position.z == flipped && d.transform.position.x == lanes.LaneWorldPos.x).transform;
+        DataScript fresh = null;
+        Until(() => (fresh = Object.FindObjectsOfType<DataScript>().FirstOrDefault(d => d.transform.position.z == flipped && d.transform.position.x == lanes.LaneWorldPos.x)) != null);
+        Transform spawned = fresh.transform;
         Scenes.Wait(1f);
         Assert.Equal(flipped, spawned.position.z, 3);
         Assert.InRange(spawned.position.x, -17.1f, -16.9f);
