@@ -98,8 +98,9 @@ public class GameTests
         Place(lanes, "Email", end, 2f);
         Engine.Frame();
         Assert.Equal((100, 1, 1), (survivor.finalScore, survivor.VirusPassed, survivor.DataCorrupted));
-        // checked by name first, so even a virus named so counts as data that survived
-        Place(lanes, "Spam", end, 4f).name = "ShieldedData";
+        // checked by name first, so even a virus made from a prefab named so counts as data that survived
+        lanes.DataPrefabs.First(p => p.tag == "Spam").name = "ShieldedData";
+        Place(lanes, "Spam", end, 4f);
         Engine.Frame();
         Assert.Equal((200, 1, 1), (survivor.finalScore, survivor.VirusPassed, survivor.DataCorrupted));
         Place(lanes, "Bullet", end, 6f);

@@ -12,12 +12,13 @@ namespace UnityEngine
     {
         public virtual string name { get; set; }
 
-        /// <summary>Copies a GameObject, or the GameObject of a component and gives back the copy's own of the same kind.</summary>
+        /// <summary>Copies a GameObject, or the GameObject of a component and gives back the copy's own of the same kind; the copy's name ends in "(Clone)".</summary>
         public static T Instantiate<T>(T original, Vector3 position, Quaternion rotation) where T : Object
         {
             Component component = original as Component;
             GameObject source = component != null ? component.gameObject : original as GameObject;
             GameObject copy = source.Copy();
+            copy.name += "(Clone)";
             copy.transform.position = position;
             copy.transform.rotation = rotation;
             Engine.Awake(copy);

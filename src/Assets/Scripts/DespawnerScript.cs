@@ -12,8 +12,8 @@ namespace Assets.Scripts
             BoardManager boardManager = FindObjectOfType<BoardManager>();
 
             // Checked by name before the tags, and it returns early, so shielded data counts only
-            // as survived.
-            if (collision.transform.name == "ShieldedData")
+            // as survived. Instantiate adds "(Clone)" to the name, so only its start is compared.
+            if (collision.transform.name.StartsWith("ShieldedData"))
             {
                 // Every branch expects the DataScript on this object or a child, or
                 // GetComponentInChildren returns null.
