@@ -33,8 +33,8 @@ namespace Assets.Scripts
             {
                 _isLeft = !_isLeft;
                 gameObject.transform.Rotate(0f, 180f, 0f);
-                // Flipping z mirrors the model after the turn.
-                gameObject.transform.localScale = new Vector3(1f, 1f, -1f);
+                // Flipping z mirrors the model after the turn, and a second flip mirrors it back.
+                gameObject.transform.localScale = new Vector3(1f, 1f, -gameObject.transform.localScale.z);
             }
         }
 
