@@ -16,8 +16,8 @@ public class FireWall : MonoBehaviour
     {
         // Width follows the remaining life, so 30 gives 3.75 and the wall shrinks to zero.
         transform.localScale = new Vector3(SecondsToLive / 8f, 1.5f, 2.2f);
-        // Drops a fixed amount per frame, so its lifetime depends on frame rate.
-        SecondsToLive -= 0.01f;
+        // Drops by the frame's time, so it lasts SecondsToLive seconds at any frame rate.
+        SecondsToLive -= Time.deltaTime;
 
         if (SecondsToLive <= 0f)
         {

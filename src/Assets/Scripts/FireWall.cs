@@ -16,8 +16,8 @@ namespace Assets.Scripts
         private void Update()
         {
             transform.localScale = new Vector3(SecondsToLive / 8f, 1.5f, 2.2f);
-            // Falls by 0.02 per frame, so starting at 30 it lasts 1500 frames.
-            SecondsToLive -= 0.02f;
+            // Falls by the frame's time, so starting at 30 it lasts 30 seconds at any frame rate.
+            SecondsToLive -= Time.deltaTime;
 
             if (SecondsToLive <= 0f)
             {
