@@ -46,7 +46,7 @@ public static class Scenes
             view.Append($"  {lane.name}:");
             foreach (Component item in items.Where(c => System.Math.Abs(c.transform.position.z - lane.transform.position.z) < 0.5f))
             {
-                view.Append($"  {(item.tag == "Untagged" ? item.name : item.tag)} {item.transform.position.x:0.0}");
+                view.Append($"  {(item.tag == "Untagged" ? item.name.Replace("(Clone)", "") : item.tag)} {item.transform.position.x:0.0}");
             }
             view.AppendLine();
         }
